@@ -401,13 +401,14 @@ namespace Tellarix.AsixService
                 CheckTs();
                 mInitDone = true;
             }
-            // Set before the loop so that the flag and the session go out with every request; on
-            // the way out resultCode is a request field and carries the session.
-            aData.requestCode |= mCommandFlags;
-            aData.resultCode = mTsSession;
-
             while (true)
             {
+                // Set on each attempt, since a retry sends the reply read into aData, so that the
+                // flag and the session go out with every request; on the way out resultCode is a
+                // request field and carries the session.
+                aData.requestCode |= mCommandFlags;
+                aData.resultCode = mTsSession;
+
                 // A new connection is made for each attempt; continue leaves the using block, so
                 // the previous pipe is disposed before the next one opens.
                 using (NamedPipeClientStream pipe = new NamedPipeClientStream(cPipeName))
