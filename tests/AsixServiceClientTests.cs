@@ -23,7 +23,7 @@ namespace Tests
         /// </summary>
         private sealed class ScriptedPeer
         {
-            public readonly List<byte[]> mRequests = new List<byte[]>();
+            private readonly List<byte[]> mRequests = new List<byte[]>();
             private readonly Task mServing;
 
             public ScriptedPeer(params Action<byte[]>[] aAnswers)
