@@ -69,6 +69,7 @@ namespace Tests
             Assert.False(id.Equals("Boiler/Overheat"));
             Assert.False(id.Equals(null));
             Assert.True(new AlarmId(null, null).Equals(new AlarmId(null, null)));
+            Assert.Contains(new AlarmId("Boiler", "Overheat"), new HashSet<AlarmId> { id });
 
             Assert.Equal("Boiler/Overheat", id.ToString());
             Assert.Equal("Boiler", new AlarmId("Boiler", null).ToString());

@@ -145,7 +145,7 @@ namespace DashboardServerDataProvider
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return HashCode.Combine(domainName, alarmName);
         }
 
         /// <summary>
