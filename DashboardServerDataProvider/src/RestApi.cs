@@ -137,8 +137,7 @@ namespace DashboardServerDataProvider
                 return false;
 
             AlarmId aid = obj as AlarmId;
-            // Casting to object makes this a plain reference test against null.
-            if ((System.Object)aid == null)
+            if (aid == null)
                 return false;
 
             return (domainName == aid.domainName) && (alarmName == aid.alarmName);
@@ -637,8 +636,7 @@ namespace DashboardServerDataProvider
                                 aBinaryWriter.Write(aSample.TimeStamp.ToFileTime());
                             }
                             aBinaryWriter.Write(aSample.Quality);
-                            double aValue = aSample.Value;
-                            aBinaryWriter.Write(aValue);
+                            aBinaryWriter.Write(aSample.Value);
                         }
                     // The whole buffer is encoded once after the loop; with zero samples the
                     // result is an empty string.
